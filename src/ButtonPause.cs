@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class ButtonPause : MonoBehaviour {
+
+	Animator anim;
+	public Animator[] pauseMenuButtons = new Animator[4];
+
+	Chronos.GlobalClock gameplayClocks;
+
+	public AudioClip pauseIn;
+	public AudioClip pauseOut;
+
+	AudioSource sound;
+
+	public string appearTrigger = "Appear";
+	public string disappearTrigger = "Disappear";
+	public string pressedTrigger = "Pressed";
+	
+	void Start () {
+		if (Chronos.Singleton<Chronos.Timekeeper>.instance.HasClock ("Gameplay")) {
+			gameplayClocks = Chronos.Singleton<Chronos.Timekeeper>.instance.Clock ("Gameplay");
+		}
+		anim = GetComponent<Animator> ();
+		sound = GetComponent<AudioSource> ();
+	}
+
+	/// <summary>
+	/// Animations and sound always play, but the clock is only flipped outside slow motion, game
+	/// over, fade-out and scene wait.
+	/// </summary>
+	public void TogglePause () {
+
+		// Menu appears when pausing and disappears when resuming.
+		string animTrigger = gameplayClocks.paused ? disappearTrigger : appearTrigger;
+		AudioClip animSound = gameplayClocks.paused ? pauseOut : pauseIn;
+		sound.PlayOneShot (animSound);
+
+		for (int i = 0; i < pauseMenuButtons.Length; i++) {
+			if (pauseMenuButtons[i]) {
+				pauseMenuButtons[i].SetTrigger (animTrigger);
+			}
+		}
+		
+		anim.SetTrigger (pressedTrigger);
+
+		if (LevelManager.instance.state == LevelManager.LevelState.SLOMO || 
+		    LevelManager.instance.state == LevelManager.LevelState.GAME_OVER || 
+		    LevelManager.instance.state == LevelManager.LevelState.FADE_OUT ||
+			LevelManager.instance.state == LevelManager.LevelState.WAIT_FOR_NEXT_SCENE) {
+		
+			return;
+		
+		}
+
+		// gameplayClocks is only set if a "Gameplay" clock existed at Start.
+		gameplayClocks.paused = !gameplayClocks.paused;
+	}
+
+}
