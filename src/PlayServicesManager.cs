@@ -142,7 +142,6 @@ public class PlayServicesManager : MonoBehaviour {
 
 	public void ShowLeaderBoardsUI(){
 		GooglePlayManager.Instance.ShowLeaderBoardsUI ();
-		AnalyticsManager.instance.LeaderboardOpened ();
 		Debug.Log ("Showing Leaderboards UI");
 	}
 
