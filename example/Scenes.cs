@@ -242,9 +242,11 @@ public static class Scenes
 		Make ("ShadowAi").AddComponent<TruckShadow> ().truck = ai.transform;
 
 		GameObject level = Make ("LevelManager");
+		level.AddComponent<Chronos.Timeline> ();
 		LevelManager levelManager = level.AddComponent<LevelManager> ();
 		levelManager.playerTruckRb = player.GetComponent<Rigidbody> ();
 		levelManager.Character = character.transform;
+		levelManager.levelLoader = level.AddComponent<SimpleLevelLoader> ();
 
 		GameObject exit = Make ("ButtonExit");
 		ButtonExit exitButton = exit.AddComponent<ButtonExit> ();
@@ -286,7 +288,7 @@ public static class Scenes
 		gears.maxFill = 0.9f;
 		GameObject glow = Make ("DangerGlow");
 		glow.AddComponent<Image> ();
-		glow.AddComponent<DangerGlow> ();
+		levelManager.dangerGlow = glow.AddComponent<DangerGlow> ();
 
 		if (challenge) {
 			Challenge c = Make ("Challenge").AddComponent<Challenge> ();
