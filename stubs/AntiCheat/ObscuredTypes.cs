@@ -15,7 +15,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator float (ObscuredFloat value) { return value.value; }
 
 		public string ToString (string format) { return value.ToString (format); }
-		public override string ToString () { return value.ToString (); }
 	}
 
 	public struct ObscuredInt
@@ -26,8 +25,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredInt (int value) { return new ObscuredInt (value); }
 		public static implicit operator int (ObscuredInt value) { return value.value; }
-
-		public override string ToString () { return value.ToString (); }
 	}
 
 	public struct ObscuredBool
@@ -38,8 +35,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredBool (bool value) { return new ObscuredBool (value); }
 		public static implicit operator bool (ObscuredBool value) { return value.value; }
-
-		public override string ToString () { return value.ToString (); }
 	}
 
 	public static class ObscuredPrefs

@@ -7,7 +7,7 @@ using UnityEngine;
 
 public enum GPConnectionState { STATE_DISCONNECTED, STATE_CONNECTED }
 
-public enum GPAchievementState { STATE_HIDDEN, STATE_REVEALED, STATE_UNLOCKED }
+public enum GPAchievementState { STATE_REVEALED, STATE_UNLOCKED }
 
 public enum GPBoardTimeSpan { ALL_TIME }
 
@@ -45,7 +45,7 @@ public class GPLeaderBoard
 public class GPAchievement
 {
 	public string Id;
-	public GPAchievementState State = GPAchievementState.STATE_REVEALED;
+	public GPAchievementState State;
 	public int CurrentSteps;
 }
 

@@ -113,7 +113,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Transform transform;
 		public Rigidbody rigidbody;
 	}
@@ -126,7 +125,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Transform transform;
-		public GameObject gameObject;
 		public ContactPoint[] contacts;
 	}
 
@@ -163,7 +161,7 @@ namespace UnityEngine
 
 		static void Tell (BoxCollider self, BoxCollider other, ContactPoint[] contacts)
 		{
-			Collision col = new Collision { transform = other.transform, gameObject = other.gameObject, contacts = contacts };
+			Collision col = new Collision { transform = other.transform, contacts = contacts };
 			foreach (Component c in self.gameObject.components.ToArray ())
 				if (c)
 					Engine.Send (c, "OnCollisionEnter", col);
@@ -195,7 +193,7 @@ namespace UnityEngine
 					continue;
 				best = near;
 				found = true;
-				hit = new RaycastHit { point = origin + direction * near, distance = near, transform = box.transform, rigidbody = box.GetComponent<Rigidbody> () };
+				hit = new RaycastHit { point = origin + direction * near, transform = box.transform, rigidbody = box.GetComponent<Rigidbody> () };
 			}
 			return found;
 		}
