@@ -1,4 +1,3 @@
-using System;
 using EVP;
 using RootMotion.FinalIK;
 using UnityEngine;

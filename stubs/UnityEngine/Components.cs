@@ -82,13 +82,12 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1;
 		public bool isKinematic;
 
 		/// <summary>A push over one physics step.</summary>
 		public void AddForceAtPosition (Vector3 force, Vector3 position)
 		{
-			velocity = velocity + force / mass * Physics.step;
+			velocity = velocity + force * Physics.step;
 			Debug.Log ("Force " + force + " at " + position + " on " + gameObject.name);
 		}
 	}
