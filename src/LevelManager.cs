@@ -58,6 +58,11 @@ public class LevelManager : MonoBehaviour {
 		StartCoroutine ("StartRun");
 	}
 
+	// The slow motion ends with the scene, also when it is left before GameOver sets time back.
+	void OnDestroy () {
+		Time.timeScale = 1.0f;
+	}
+
 	IEnumerator StartRun () {
 		yield return new WaitForSeconds (fadeTime);
 		VehicleInputSlider playerInput = playerTruckRb.GetComponent<VehicleInputSlider> ();

@@ -89,6 +89,18 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void LeavingDuringTheSlowMotionGivesTheNextSceneNormalTime ()
+	{
+		LaunchPlayed ();
+		StartRun ();
+		Collide ();
+		Assert.Equal (0.25f, Time.timeScale);
+		Type ("call ButtonPause TogglePause", "call ButtonExit SetPressed true", "wait 2.1");
+		Assert.Equal (1, Scene);
+		Assert.Equal (1, Time.timeScale);
+	}
+
+	[Fact]
 	public void AttemptDropsToZeroWhenTheSplitEndsWhileItsBestStays ()
 	{
 		LaunchPlayed ();
