@@ -41,8 +41,9 @@ public class AudioManager : MonoBehaviour {
 			DontDestroyOnLoad (gameObject);
 		} else {
 			// A second copy from a reloaded scene is removed so only the first instance drives the
-			// mixer; the rest of Awake still runs on this copy.
+			// mixer.
 			DestroyImmediate (gameObject);
+			return;
 		}
 
 		// A missing key keeps the inspector default. Any nonzero stored value counts as on.

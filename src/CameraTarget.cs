@@ -12,13 +12,15 @@ public class CameraTarget : MonoBehaviour
 		_transform = GetComponent<Transform> ();
 
 		if (!leftAnchor) {
-			leftAnchor = GameObject.FindGameObjectWithTag ("leftAnchor").transform;
+			GameObject leftAnchorObject = GameObject.FindGameObjectWithTag ("leftAnchor");
+			leftAnchor = leftAnchorObject ? leftAnchorObject.transform : null;
 			if (!leftAnchor){
 				Debug.LogWarning ("There is no anchor for left foot assigned!");
 			}
 		}
 		if (!rightAnchor) {
-			rightAnchor = GameObject.FindGameObjectWithTag ("rightAnchor").transform;
+			GameObject rightAnchorObject = GameObject.FindGameObjectWithTag ("rightAnchor");
+			rightAnchor = rightAnchorObject ? rightAnchorObject.transform : null;
 			if(!rightAnchor){
 				Debug.LogWarning("There is no anchor for right foot assigned!");
 			}

@@ -402,11 +402,16 @@ public class Challenge : MonoBehaviour {
 
 	void Update () {
 		FillProgressBar ();
-		// Keyboard shortcuts: Space picks a new challenge, C completes the current one.
+		// Keyboard shortcuts: Space picks a new challenge, C completes the current one (in the
+		// editor and development builds only).
 		if (Input.GetKeyDown (KeyCode.Space)) {
 			SelectNewChallenge ();
+			SetCurrentGoal ();
+			SelectChallengeDescription ();
+			StopCoroutine ("TrackChallenge");
+			StartCoroutine ("TrackChallenge");
 		}
-		if (Input.GetKeyDown (KeyCode.C)) {
+		if (Debug.isDebugBuild && Input.GetKeyDown (KeyCode.C)) {
 			CompleteCurrentChallenge ();
 		}
 	}

@@ -14,7 +14,10 @@ public class TimeScaleIndependentAnimatorSpeed : MonoBehaviour
 
 	void Update()
 	{
-	// Inverse cancels game time scaling: timeScale 0.5 gives speed 2.
-	anim.speed = 1 / Time.timeScale;
+	// Inverse cancels game time scaling: timeScale 0.5 gives speed 2. A time scale of zero
+	// keeps the last speed.
+	if (Time.timeScale > 0) {
+		anim.speed = 1 / Time.timeScale;
+	}
 	}
 }

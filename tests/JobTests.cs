@@ -255,6 +255,10 @@ public class JobTests : GameTest
 		Assert.Equal ("Travel 150 m", Get<Text> ("ChallengeDescription").text);
 		Type ("axis Vertical 0.6", "wait 3");
 		Assert.True (Get<Slider> ("ProgressBar").value > 0 && Get<CanvasGroup> ("ProgressBar").alpha > 0);
+		Debug.isDebugBuild = false;
+		Type ("key C");
+		Assert.DoesNotContain ("ChallengeCompleted", Get<Animator> ("ChallengeLabels").triggers);
+		Debug.isDebugBuild = true;
 		Type ("key C");
 		Assert.Equal (180, PlayerPrefs.GetFloat ("distanceGoal"), 3);
 		Assert.Contains ("ChallengeCompleted", Get<Animator> ("ChallengeLabels").triggers);

@@ -19,6 +19,16 @@ public class RuleTests : GameTest
 		Assert.Equal (28, PlayerPrefs.GetFloat ("speedGoal"));
 		Challenge challenge = Get<Challenge> ("Challenge");
 		Assert.Equal (new[] { 1, 5 }, new[] { challenge.lastChallengeIndex1, challenge.lastChallengeIndex2 });
+		Type ("wait 0.5");
+		for (int i = 0; i < 200 && challenge.currentChallengeIndex != 0; i++)
+			Type ("key Space");
+		Assert.Equal ("Travel 150 m", Get<Text> ("ChallengeDescription").text);
+		Game.DistanceTraveledSessionCurrent = 100;
+		Type ("wait 0.5");
+		Assert.Equal (0, challenge.currentChallengeIndex);
+		Game.DistanceTraveledSessionCurrent = 150;
+		Type ("wait 0.5");
+		Assert.Equal (-1, challenge.currentChallengeIndex);
 		for (int i = 0; i < 40; i++) {
 			Type ("key Space");
 			Assert.NotEqual (challenge.lastChallengeIndex1, challenge.currentChallengeIndex);

@@ -127,6 +127,9 @@ namespace UnityEngine
 
 	public static class Debug
 	{
+		/// <summary>True in the editor and development builds; the host plays the editor.</summary>
+		public static bool isDebugBuild = true;
+
 		public static void Log (object message) { Console.WriteLine (message); }
 
 		public static void LogWarning (object message) { Console.WriteLine ("Warning: " + message); }
