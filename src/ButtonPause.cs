@@ -25,10 +25,19 @@ public class ButtonPause : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Animations and sound always play, but the clock is only flipped outside slow motion, game
-	/// over, fade-out and scene wait.
+	/// Nothing happens in slow motion, game over, fade-out and scene wait; otherwise the clock
+	/// flips with the menu's animations and sound.
 	/// </summary>
 	public void TogglePause () {
+
+		if (LevelManager.instance.state == LevelManager.LevelState.SLOMO || 
+		    LevelManager.instance.state == LevelManager.LevelState.GAME_OVER || 
+		    LevelManager.instance.state == LevelManager.LevelState.FADE_OUT ||
+			LevelManager.instance.state == LevelManager.LevelState.WAIT_FOR_NEXT_SCENE) {
+		
+			return;
+		
+		}
 
 		// Menu appears when pausing and disappears when resuming.
 		string animTrigger = gameplayClocks.paused ? disappearTrigger : appearTrigger;
@@ -42,15 +51,6 @@ public class ButtonPause : MonoBehaviour {
 		}
 		
 		anim.SetTrigger (pressedTrigger);
-
-		if (LevelManager.instance.state == LevelManager.LevelState.SLOMO || 
-		    LevelManager.instance.state == LevelManager.LevelState.GAME_OVER || 
-		    LevelManager.instance.state == LevelManager.LevelState.FADE_OUT ||
-			LevelManager.instance.state == LevelManager.LevelState.WAIT_FOR_NEXT_SCENE) {
-		
-			return;
-		
-		}
 
 		// gameplayClocks is only set if a "Gameplay" clock existed at Start.
 		gameplayClocks.paused = !gameplayClocks.paused;

@@ -240,8 +240,10 @@ public class JobTests : GameTest
 		Assert.False (clock.paused);
 		Assert.True (truck.position.z > at.z);
 		Collide ();
+		int triggers = Get<Animator> ("ButtonExit").triggers.Count;
 		Type ("call ButtonPause TogglePause");
 		Assert.False (clock.paused);
+		Assert.Equal (triggers, Get<Animator> ("ButtonExit").triggers.Count);
 	}
 
 	[Fact]
