@@ -55,7 +55,7 @@ public class VehicleInputSlider : MonoBehaviour {
 		vehicle.throttleInput = throttleInput;
 		vehicle.brakeInput = brakeInput;
 
-		if (LevelManager.instance.state == LevelManager.LevelState.COUNTDOWN || LevelManager.instance.state == default(LevelManager.LevelState)) {
+		if (LevelManager.instance.state == LevelManager.LevelState.COUNTDOWN || LevelManager.instance.state == LevelManager.LevelState.FADE_IN) {
 		
 			return;
 		
