@@ -94,10 +94,10 @@ public class Challenge : MonoBehaviour {
 		hasActiveChallenge = 1; //set our bool to "true" for an active challenge
 		// The int overload of Random.Range excludes the max, giving 0 to 8, one value per case
 		// below.
-		currentChallengeIndex = Mathf.FloorToInt(Random.Range (0, 9));//select a random number from 0 to 8 (max. value excluded)
+		currentChallengeIndex = Random.Range (0, 9);//select a random number from 0 to 8 (max. value excluded)
 		//we are going to use this challenge number to switch through the different goals (or types of challenges)
 		while (currentChallengeIndex == lastChallengeIndex1 || currentChallengeIndex == lastChallengeIndex2) { //if current index is equal to one of the last ones, do another round
-			currentChallengeIndex = Mathf.FloorToInt(Random.Range (0, 9));
+			currentChallengeIndex = Random.Range (0, 9);
 		}
 		Debug.Log ("New challenge index is " + currentChallengeIndex);
 		SetAllPrefs (); //save changes on device
@@ -193,7 +193,7 @@ public class Challenge : MonoBehaviour {
 
 	void FillProgressBar() {
 		// The fill is capped at 1 so progress past the goal shows a full bar.
-		float progressValue = Mathf.Min ((float)currentProgress / (float)currentGoal, 1.0f);
+		float progressValue = Mathf.Min (currentProgress / currentGoal, 1.0f);
 		// The lerp factor deltaTime / 0.25 moves the slider toward the target over roughly one
 		// check interval.
 		progressBarSlider.value = Mathf.Lerp (progressBarSlider.value, progressValue, Time.deltaTime / checkInterval);

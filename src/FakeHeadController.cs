@@ -26,8 +26,8 @@ public class FakeHeadController : MonoBehaviour
 
 		// The ratio is 1 at zero split and 0 at full split. With max 2 and current 1, the ratio is
 		// 0.5, giving 0.465 and a y offset of 0.465*0.93+0.80 ≈ 1.23.
-		ObscuredFloat height = Mathf.SmoothStep (0.0f, pelvisHeight, ((float)separationCoefficient - (float)separationDistance) / (float)separationCoefficient);
+		ObscuredFloat height = Mathf.SmoothStep (0.0f, pelvisHeight, (separationCoefficient - separationDistance) / separationCoefficient);
 
-		_transform.position = position + new Vector3 (0.0f, (float)height*(float)pelvisHeight + (float)headHeight, (float)headZOffset);
+		_transform.position = position + new Vector3 (0.0f, height*pelvisHeight + headHeight, headZOffset);
 	}
 }

@@ -35,7 +35,7 @@ namespace EVP
 		}
 
 		public void SetRandomThrottle () {
-			targetThrottle = Random.Range ((float)minThrottle, (float)maxThrottle);
+			targetThrottle = Random.Range (minThrottle, maxThrottle);
 
 			Debug.Log ("AI truck new throttle is " + targetThrottle.ToString ("f4"));
 		}
