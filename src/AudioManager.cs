@@ -48,12 +48,10 @@ public class AudioManager : MonoBehaviour {
 
 		// A missing key keeps the inspector default. Any nonzero stored value counts as on.
 		if (PlayerPrefs.HasKey ("MusicToggle")) {
-			int tempint = PlayerPrefs.GetInt ("MusicToggle");
-			music = (tempint == 0 ? false : true);
+			music = PlayerPrefs.GetInt ("MusicToggle") != 0;
 		}
 		if (PlayerPrefs.HasKey ("SoundsToggle")) {
-			int tempint = PlayerPrefs.GetInt ("SoundsToggle");
-			sounds = (tempint == 0 ? false : true);
+			sounds = PlayerPrefs.GetInt ("SoundsToggle") != 0;
 		}
 
 		// Zero-time transitions apply the saved choice instantly at startup, with no fade.
@@ -66,16 +64,14 @@ public class AudioManager : MonoBehaviour {
 		// on fades to soundsOff. The new state is then saved as 1 or 0.
 		SelectSoundSnapshot (true);
 		sounds = !sounds;
-		int tempint = (sounds ? 1 : 0);
-		PlayerPrefs.SetInt ("SoundsToggle", tempint);
+		PlayerPrefs.SetInt ("SoundsToggle", sounds ? 1 : 0);
 	}
 
 	public void ToggleMusic() {
 		// Same order as ToggleSounds: pick the snapshot from the old flag, then flip and save.
 		SelectMusicSnapshot (true);
 		music = !music;
-		int tempint = (music ? 1 : 0);
-		PlayerPrefs.SetInt ("MusicToggle", tempint);
+		PlayerPrefs.SetInt ("MusicToggle", music ? 1 : 0);
 	}
 
 	/// <summary>

@@ -44,9 +44,6 @@ public class CameraController : MonoBehaviour
 		if(currentVelocity.magnitude > 0.1f)
 			m_smoothVelocity = Vector3.Lerp(m_smoothVelocity, currentVelocity, velocityDamping * Time.deltaTime);
 
-		float wantedHeight = height;
-		float upDistace = m_transform.position.y;			
-		upDistace = Mathf.Lerp(upDistace, wantedHeight, heightDamping * Time.deltaTime);
 		// The camera sits currentDistance behind the target along its forward axis, with y fixed
 		// to the absolute height.
 		m_transform.position = target.position;

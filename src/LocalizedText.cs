@@ -16,7 +16,6 @@ public class LocalizedText : MonoBehaviour {
 			Debug.LogWarning ("There is no Text component to localize on object " + gameObject.name);
 			return;
 		}
-		string txt = t.text;
-		t.text = Language.Get (txt);
+		t.text = Language.Get (t.text);
 	}
 }

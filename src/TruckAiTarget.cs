@@ -99,13 +99,9 @@ public class TruckAiTarget : MonoBehaviour {
 			minTimeBetweenChangingLines -= timeline.deltaTime/timeDecreaseModifier;
 		}
 
-		Vector3 currentPosition = target.localPosition;
-		
 		// Moves 1/transitionSpeed of the remaining gap per frame, so a smaller transitionSpeed
 		// means a faster lane change, and the rate depends on frame rate.
-		currentPosition = Vector3.Lerp(target.localPosition, targetFocusPosition, 1/transitionSpeed);
-		
-		target.localPosition = currentPosition;
+		target.localPosition = Vector3.Lerp(target.localPosition, targetFocusPosition, 1/transitionSpeed);
 	}
 
 	void SetNewTimeBetweenChangingLines () {
