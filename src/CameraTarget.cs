@@ -34,10 +34,10 @@ public class CameraTarget : MonoBehaviour
 			return;
 		}
 
-		Vector3 applied = leftAnchor.position - rightAnchor.position;
+		Vector3 anchorOffset = leftAnchor.position - rightAnchor.position;
 
 		// This is the midpoint of the anchors. With left at (2,0,0) and right at (0,0,0), the
 		// target goes to (1,0,0).
-		_transform.position = rightAnchor.position + applied/2;
+		_transform.position = rightAnchor.position + anchorOffset/2;
 	}
 }

@@ -8,15 +8,15 @@ public class truckAiTurnSignsController : MonoBehaviour {
 	/// <summary>
 	/// Sets every left-side sign animator to the given state.
 	/// </summary>
-	public void SwitchAllLeft (bool o) {
+	public void SwitchAllLeft (bool turnedOn) {
 		for (int i = 0; i < leftSigns.Length; i++) {
-			leftSigns[i].SetBool ("turnedOn", o);
+			leftSigns[i].SetBool ("turnedOn", turnedOn);
 		}
 	}
 
-	public void SwitchAllRight (bool o) {
+	public void SwitchAllRight (bool turnedOn) {
 		for (int i = 0; i < rightSigns.Length; i++) {
-			rightSigns[i].SetBool ("turnedOn", o);
+			rightSigns[i].SetBool ("turnedOn", turnedOn);
 		}
 	}
 

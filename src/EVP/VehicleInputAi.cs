@@ -40,9 +40,9 @@ namespace EVP
 			Debug.Log ("AI truck new throttle is " + targetThrottle.ToString ("f4"));
 		}
 
-		public void SetThrottle (float t, float b) {
-			vehicle.throttleInput = t;
-			vehicle.brakeInput = b;
+		public void SetThrottle (float throttle, float brake) {
+			vehicle.throttleInput = throttle;
+			vehicle.brakeInput = brake;
 		}
 
 		void FixedUpdate ()
