@@ -6,8 +6,8 @@ using UnityEngine.UI;
 using Xunit;
 using State = LevelManager.LevelState;
 
-/// <summary>One test a job, each started from the example's scenes.</summary>
-public class JobTests : GameTest
+/// <summary>One test a feature, each started from the example's scenes.</summary>
+public class FeatureTests : GameTest
 {
 	[Fact]
 	public void StartKeepsTheManagersLoadsTheMenuAndSendsSavedProgress ()
